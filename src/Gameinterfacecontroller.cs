@@ -165,6 +165,7 @@ void Update () {
 		joypad.SetActive (true);
 		pausepad.SetActive (true);		
 		pauseButton.SetActive (true);
+		time.status = true;
 		pauseDialog.SetActive (false);
 		Skip.SetActive (false);
 		for(int i=0; i<clips.Length; i++){
