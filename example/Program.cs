@@ -102,7 +102,7 @@ public static class Host
 			return;
 		}
 		GameObject o = Engine.objects.First(x => x.name == name);
-		Console.WriteLine($"{name}: active {o.activeInHierarchy}, position {o.transform.position}");
+		Console.WriteLine($"{name}: active {o.activeInHierarchy}, position {o.transform.position}, forward {o.transform.forward}");
 		foreach (Component c in o.GetComponents<Component>())
 			foreach (FieldInfo f in c.GetType().GetFields())
 				Console.WriteLine($"  {c.GetType().Name}.{f.Name} = {Text(f.GetValue(c))}");
@@ -201,10 +201,10 @@ public static class Host
 
 		GameObject rescuer = Make("Rescuer", null, 40, 0, typeof(Rescuer_Look));
 		Rescuer_Look look = rescuer.GetComponent<Rescuer_Look>();
-		look.peoples = new[] { Make("Person 1", rescuer, 45, 0), Make("Person 2", rescuer, 50, 5) };
+		look.peoples = new[] { Make("Person 1", null, 45, 0), Make("Person 2", null, 50, 5) };
 		look.peoples[1].SetActive(false);
 		look.total = look.peoples.Length;
-		look.targetZone = Make("Target Zone", rescuer, 60, 0);
+		look.targetZone = Make("Target Zone", null, 40, -20);
 		GameObject finishZone = Tagged(Make("Finish Zone", null, 60, 0, typeof(Collider)), "Endzone", false);
 		finishZone.SetActive(false);
 		RescueCount rescueCount = Animated("Rescue Count", null, 1000, 30, "dialogsAnimation", typeof(RescueCount), typeof(TextMesh)).GetComponent<RescueCount>();
