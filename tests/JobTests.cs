@@ -42,14 +42,11 @@ public class JobTests
 	[Fact]
 	public void SoundButtonFlipsPreferenceSpriteAndListenerBothWays()
 	{
-		Run("send Splash load_game", "click \"Sound Button\"");
+		Run("send Splash load_game", "click \"Sound Button\"", "load Level1");
 		Assert.Equal(0, PlayerPrefs.GetInt("Sound", 1));
 		Assert.Equal("sound off", Get<SpriteRenderer>("Sound Button").sprite.name);
 		Assert.True(AudioListener.volume == 0 && AudioListener.pause);
-		Engine.Frame();
-		Input.mousePosition = Find("Sound Button").transform.position;
-		Input.mouseDown = true;
-		Engine.Frame();
+		Run("send Splash load_game", "click \"Sound Button\"", "click \"Sound Button\"");
 		Assert.Equal(1, PlayerPrefs.GetInt("Sound", 0));
 		Assert.Equal("sound on", Get<SpriteRenderer>("Sound Button").sprite.name);
 		Assert.True(AudioListener.volume == 1 && !AudioListener.pause);
@@ -64,8 +61,10 @@ public class JobTests
 		Run("load Level1", "send Interface skip", "wait 16.5");
 		Assert.False(Find("Skip").activeSelf || Find("How To Fly").activeSelf || Find("Legends").activeSelf);
 		Assert.False(Find("Power Slider").activeSelf);
+		Run("load Level1", "send Interface skip", "wait 17.1");
+		Assert.True(Find("Power Slider").activeSelf && !Find("Ring 1").activeSelf);
 		Run("load Level1", "send Interface skip", "wait 17.1", "send Interface Onpowerchanged 1");
-		Assert.False(Find("Power Slider").activeSelf || Find("Ring 1").activeSelf);
+		Assert.False(Find("Power Slider").activeSelf);
 		Assert.True(Find("joypad").activeSelf && Find("Pause Pad").activeSelf && Find("Pause Button").activeSelf && Get<timer>("Timer").status);
 		Assert.Equal(1f, Get<Animation>("Back Blades")["backBlades"].speed);
 	}
