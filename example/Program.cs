@@ -77,7 +77,7 @@ public static class Host
 	{
 		foreach (Component c in target.GetComponents<Component>())
 		{
-			MethodInfo m = c.GetType().GetMethod(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = Engine.Method(c, member);
 			FieldInfo f = c.GetType().GetField(member);
 			if (m != null)
 			{

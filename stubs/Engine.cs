@@ -83,9 +83,14 @@ namespace UnityEngine
 		/// <summary>Calls a script's message, public or not, printing what it throws as the engine does.</summary>
 		public static void Send(object target, string method, params object[] args)
 		{
-			MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			try { m?.Invoke(target, args); }
+			try { Method(target, method)?.Invoke(target, args); }
 			catch (TargetInvocationException e) { Report(e.InnerException); }
+		}
+
+		/// <summary>A script's method by name, public or not.</summary>
+		public static MethodInfo Method(object target, string name)
+		{
+			return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		}
 
 		internal static void Report(System.Exception e)
@@ -216,7 +221,7 @@ namespace UnityEngine
 
 		public void StartCoroutine(string methodName)
 		{
-			var routine = (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
+			var routine = (IEnumerator)Engine.Method(this, methodName).Invoke(this, null);
 			Run(new Coroutine { owner = this, routine = routine, name = methodName });
 		}
 
