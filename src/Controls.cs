@@ -36,10 +36,10 @@ public class Controls : MonoBehaviour {
 						// "boundries" in the scene silently disables that control.
 						if(hit.collider.name == "up")
 						{
-							// Helicopter_Physics reads only the sign of height, so adding 1 here
-							// or setting -1 below just picks a direction, and 0 means hold
+							// Helicopter_Physics reads only the sign of height, so setting 1 here
+							// or -1 below just picks a direction, and 0 means hold
 							// altitude.
-							ParentHingeJoint.GetComponent<Helicopter_Physics>().height +=1f;
+							ParentHingeJoint.GetComponent<Helicopter_Physics>().height =1f;
 							// Alpha 0.3 marks the pressed button. The red, green and blue values
 							// are copied unchanged.
 							up.gameObject.GetComponent<SpriteRenderer>().color = new Color(up.gameObject.GetComponent<SpriteRenderer>().color.r,

@@ -12,6 +12,8 @@ public class HeliDest : MonoBehaviour {
 	public timer tm;
 	
 	bool retry;
+	
+	bool destroyed;
 
 	public void OnTriggerEnter(Collider other)
 	{
@@ -80,7 +82,10 @@ public class HeliDest : MonoBehaviour {
 	public void Destruction()
 	{
 
-		//Heli is destroyed
+		//Heli is destroyed, once
+		if (destroyed)
+			return;
+		destroyed = true;
 	
 		for (int i=0;i<heliparts.Length;i++)
 		{

@@ -2,11 +2,16 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class Main_Menu_Controller : MonoBehaviour {
+	bool interstitialShown;
 	/// <summary>
-	/// focusStatus is ignored, so an interstitial is requested both on gaining and on losing focus.
+	/// An interstitial is requested on gaining focus, except when the focus comes back from the one it opened.
 	/// </summary>
 	void OnApplicationFocus(bool focusStatus){
-		AdMediator.showInterstitial ();
+		if (focusStatus) {
+			if (!interstitialShown)
+				AdMediator.showInterstitial ();
+			interstitialShown = !interstitialShown;
+		}
 	}
 	void Awake(){
 

@@ -35,7 +35,7 @@ public class JobTests
 	[Fact]
 	public void MainMenuAsksForAdsOpensLevelSelectionAndDeveloperPage()
 	{
-		string output = Run("send Splash load_game", "send Menu OnApplicationFocus false", "send Menu MoreGames", "send Menu SelectLevel");
+		string output = Run("send Splash load_game", "send Menu OnApplicationFocus true", "send Menu OnApplicationFocus false", "send Menu OnApplicationFocus true", "send Menu MoreGames", "send Menu SelectLevel");
 		Assert.Contains("scene: Main Menu\nad: interstitial\nopen url: https://play.google.com/store/apps/developer?id=Example+Developer\nad: interstitial\nscene: Level Selection\n", output);
 	}
 
@@ -97,6 +97,8 @@ public class JobTests
 		Run(Flying, "touch 0 down Began");
 		Assert.Equal(-1f, Get<Helicopter_Physics>("ParentHingeJoint").height);
 		Assert.Equal(0.3f, Get<SpriteRenderer>("down").color.a);
+		Run(Flying, "touch 0 down Began", "touch 1 up Began");
+		Assert.Equal(1f, Get<Helicopter_Physics>("ParentHingeJoint").height);
 		Run(Flying, "touch 0 up Began", "touch 0 up Ended");
 		Assert.Equal(0f, Get<Helicopter_Physics>("ParentHingeJoint").height);
 		Assert.Equal(1f, Get<SpriteRenderer>("up").color.a);
