@@ -17,9 +17,15 @@ public class Gameinterfacecontroller : MonoBehaviour {
 	static bool addFlag = true;
 	public int sk2=0;	
 	GameObject pauseAdd;
+	bool interstitialShown;
 
+	// An interstitial is requested on gaining focus, except when the focus comes back from the one it opened.
 	void OnApplicationFocus(bool focusStatus){
-		AdMediator.showInterstitial ();
+		if (focusStatus) {
+			if (!interstitialShown)
+				AdMediator.showInterstitial ();
+			interstitialShown = !interstitialShown;
+		}
 	}
 
 	void Awake(){
@@ -129,6 +135,7 @@ void Update () {
 
 	public void enableGameDialog(){
 		AdMediator.showInterstitial ();
+		interstitialShown = true;
 				if (addFlag) {					
 						addFlag = false;
 				} 						

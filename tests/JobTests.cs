@@ -118,7 +118,7 @@ public class JobTests
 	[Fact]
 	public void PauseStopsTimeOnceAndResumeRestartsTheTimer()
 	{
-		string output = Run(Flying, "send Interface enableGameDialog", "send Interface disableGameDialog", "send Interface enableGameDialog");
+		string output = Run(Flying, "send Interface enableGameDialog", "send Interface OnApplicationFocus false", "send Interface OnApplicationFocus true", "send Interface disableGameDialog", "send Interface enableGameDialog");
 		Assert.Equal(2, output.Split("ad: interstitial").Length - 1);
 		Assert.Single(Engine.objects, o => o.name == "Game Camera");
 		Assert.True(Find("Pause Dialog").activeSelf && Time.timeScale == 0f);
