@@ -148,7 +148,7 @@ void Update () {
 			pauseAdd.SetActive(true);
 		}
 		else {
-			pauseAdd=(GameObject) Instantiate(Resources.Load("Game Camera") as GameObject, new Vector3(0f, -1000f, 0f), Quaternion.identity);
+			pauseAdd=(GameObject) Instantiate(Resources.Load("Game Camera"), new Vector3(0f, -1000f, 0f), Quaternion.identity);
 		}
 		pauseDialogs = true;
 		joypad.gameObject.SetActive (false);
@@ -197,7 +197,7 @@ void Update () {
 		{
 		GameObject.FindGameObjectWithTag ("blades").GetComponent<Animation>()["topBlades"].speed = value;
 		GameObject.FindGameObjectWithTag ("bblades").GetComponent<Animation>()["backBlades"].speed = value;	
-		GameObject.FindGameObjectWithTag("Heli").GetComponent<AudioSource>().audio.pitch = value;
+		GameObject.FindGameObjectWithTag("Heli").GetComponent<AudioSource>().pitch = value;
 			// Controls unlock only when the value is exactly 1.
 			if(value==1) {disablePowerUpSlider(); enableGameControls(); };
 

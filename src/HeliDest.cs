@@ -30,7 +30,7 @@ public class HeliDest : MonoBehaviour {
 			if(!retry)
 			{
 				
-				GameObject canvworld = Instantiate(Resources.Load("Retry Camera")as GameObject,new Vector3(0,-340,0),Quaternion.identity)as GameObject;
+				Instantiate(Resources.Load("Retry Camera"),new Vector3(0,-340,0),Quaternion.identity);
 				
 				retry = true;
 				

@@ -9,7 +9,7 @@ public class RescueCount : MonoBehaviour {
 	public Animation anim;
 
 	void Update () {
-		gameObject.GetComponent<TextMesh> ().text = ResuedPeople+ "/" + TotalRescueCount+"";
+		gameObject.GetComponent<TextMesh> ().text = ResuedPeople+ "/" + TotalRescueCount;
 		// With TotalRescueCount 0 this holds from the first frame. count makes the Level1 dialog
 		// play once.
 		if(ResuedPeople==TotalRescueCount){

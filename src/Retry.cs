@@ -93,8 +93,6 @@ public class Retry : MonoBehaviour {
 	/// </summary>
 	public Vector3 distanceCalculator()
 	{
-		Vector3 DistValue = respawning_Positions[0];
-		
-	return DistValue;	
+	return respawning_Positions[0];
 	}
 }

@@ -41,8 +41,6 @@ public class timer : MonoBehaviour {
 		goalTime += tm;
 	}
 	public void UpdateTime() {
-		int diff = 0;
-		diff = totalTime - goalTime;
-		goalTime += diff;
+		goalTime = totalTime;
 	}
 }

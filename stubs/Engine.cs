@@ -209,7 +209,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Camera camera { get { return gameObject.camera; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		internal Component Clone() { return (Component)MemberwiseClone(); }
 	}
 
