@@ -161,6 +161,7 @@ namespace UnityEngine
 	}
 
 	public static class Screen { public static int sleepTimeout; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	/// <summary>Kept for the process.</summary>
 	public static class PlayerPrefs

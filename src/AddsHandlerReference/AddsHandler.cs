@@ -26,8 +26,8 @@ namespace AddsHandlerReference
         }
         public static void ScreenNeverSleep()
         {
-            // -1 is SleepTimeout.NeverSleep, keeping the display on.
-            Screen.sleepTimeout = -1;
+            // Keeps the display on.
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
         public static void ChacheChartBoost()
         {
