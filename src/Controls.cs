@@ -22,15 +22,15 @@ public class Controls : MonoBehaviour {
 	void Update () {
 	// Each touch is handled on its own. If a touch's ray hits no collider that frame, it changes
 	// nothing, so lifting a finger over empty space leaves height as it was.
-	foreach(Touch Touches in Input.touches)
+	foreach(Touch touch in Input.touches)
 		{
 			
 			// Rays come from the camera on this same GameObject.
-			ray = camera.ScreenPointToRay(Touches.position);
+			ray = camera.ScreenPointToRay(touch.position);
 			if(Physics.Raycast(ray, out hit))
 				{
 	//=========Up-Down============//
-					if(Touches.phase == TouchPhase.Began)
+					if(touch.phase == TouchPhase.Began)
 					{
 						// Buttons are matched by collider name, so renaming "up", "down" or
 						// "boundries" in the scene silently disables that control.
@@ -56,7 +56,7 @@ public class Controls : MonoBehaviour {
 																									 0.3f	);
 						}
 					}
-					if(Touches.phase == TouchPhase.Moved)
+					if(touch.phase == TouchPhase.Moved)
 					{
 						// A finger dragged onto "boundries" releases both buttons at once, setting
 						// height to 0 and restoring full alpha.
@@ -77,7 +77,7 @@ public class Controls : MonoBehaviour {
 					}
 					// The release resets only when the finger ends over the same button it
 					// pressed.
-					if(Touches.phase == TouchPhase.Canceled || Touches.phase == TouchPhase.Ended)
+					if(touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended)
 					{
 						if(hit.collider.name == "up")
 						{
