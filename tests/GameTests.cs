@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // Each test starts the example as a user would, from Splash, and types its host events.
-public class JobTests
+public class GameTests
 {
 	const string Flying = "load Level1\nsend Interface skip\nsend Interface Onpowerchanged 1";
 
