@@ -29,7 +29,7 @@ public class GameTests
 		Assert.Equal(9999, PlayerPrefs.GetInt("GlobalRetry", 0));
 		Assert.Equal(1, PlayerPrefs.GetInt("CB1STWIN", 0) * PlayerPrefs.GetInt("UnityAddOnWin", 0));
 		Assert.Equal(0, PlayerPrefs.GetInt("LevelCB", 1) + PlayerPrefs.GetInt("AdColony", 1));
-		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+		Assert.Equal(-1, Screen.sleepTimeout);
 	}
 
 	[Fact]
